@@ -15,8 +15,9 @@ static class Config
             .Select(line => overrides.FirstOrDefault(o => o.Split('=')[0] == line.Split('=')[0]) ?? line);
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(folder);
-        File.WriteAllLines(Path.Combine(folder, "config.ini"), lines);
+        string path = Path.Combine(folder, "config.ini");
+        File.WriteAllLines(path, lines);
         Environment.CurrentDirectory = folder;
-        return Path.Combine(folder, "config.ini");
+        return path;
     }
 }
