@@ -110,7 +110,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["AppTitle"] = (string)(value);
+            this["AppTitle"] = value;
         }
     }
 
@@ -124,7 +124,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["StartUrl"] = (string)(value);
+            this["StartUrl"] = value;
         }
     }
 
@@ -138,7 +138,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["Width"] = (string)(value);
+            this["Width"] = value;
         }
     }
 
@@ -152,7 +152,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["Height"] = (string)(value);
+            this["Height"] = value;
         }
     }
 
@@ -166,7 +166,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["VerticalScrollbar"] = (string)(value);
+            this["VerticalScrollbar"] = value;
         }
     }
 
@@ -180,7 +180,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["HorizontalScrollbar"] = (string)(value);
+            this["HorizontalScrollbar"] = value;
         }
     }
 
@@ -194,7 +194,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["AllowFullScreen"] = (string)(value);
+            this["AllowFullScreen"] = value;
         }
     }
 
@@ -208,7 +208,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["AllowMinimize"] = (string)(value);
+            this["AllowMinimize"] = value;
         }
     }
 
@@ -222,7 +222,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["Resizable"] = (string)(value);
+            this["Resizable"] = value;
         }
     }
 
@@ -236,7 +236,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["TopBar"] = (string)(value);
+            this["TopBar"] = value;
         }
     }
 
@@ -250,7 +250,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["Debugger"] = (string)(value);
+            this["Debugger"] = value;
         }
     }
 
@@ -264,7 +264,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["FullScreen"] = (string)(value);
+            this["FullScreen"] = value;
         }
     }
 
@@ -278,7 +278,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         { 
-            this["ShowMinimizeTooltip"] = (string)(value); 
+            this["ShowMinimizeTooltip"] = value; 
         }
     }
 
@@ -292,7 +292,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["MinimizeTitle"] = (string)(value);
+            this["MinimizeTitle"] = value;
         }
     }
 
@@ -306,7 +306,7 @@ internal class AppSettings : System.Configuration.ApplicationSettingsBase
         }
         set
         {
-            this["MinimizeText"] = (string)(value);
+            this["MinimizeText"] = value;
         }
     }
 }
