@@ -39,8 +39,7 @@ internal class SpecialSettingsProvider : SettingsProvider
     {
         get
         {
-            System.Reflection.Assembly entryAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-            return entryAssembly.GetModules()[0].Name.ToString();
+            return System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].Name;
         }
         set { return; }
     }
